@@ -141,4 +141,27 @@ public class RunTests : SceneTest
         Assert.Equal(score.ToString(), TextOf("resultScoreText1"));
         Assert.Equal(score.ToString(), TextOf("resultBestScoreText1"));
     }
+
+    [Fact]
+    public void LinesCarryTheBestTodaysBestAndPreviousMarkers()
+    {
+        PlayerPrefs.SetInt(LineManager.HighScoreSave, 40);
+        LoginTimer.DailyBest = 45;
+        typeof(LineManager).GetProperty("PreviousScore").SetValue(null, 48);
+        Open();
+        Run("frames 1");
+        Assert.NotNull(Field(Game.lineArray[39], "bestBarTemp"));
+        Assert.NotNull(Field(Game.lineArray[44], "dailyBestTemp"));
+        Assert.NotNull(Field(Game.lineArray[47], "previousTemp"));
+        Assert.Null(Field(Game.lineArray[38], "bestBarTemp"));
+        Run("click LineManager.AtariHantei");
+        StartRun();
+        PlayUntilScore(40);
+        Assert.Contains("speaker: one-shot SeBestScore", output.ToString());
+
+        PlayerPrefs.SetString(LoginTimer.DailyBestDateSave, "20000101");
+        Open();
+        Run("frames 1");
+        Assert.Null(Field(Game.lineArray[44], "dailyBestTemp"));
+    }
 }
