@@ -79,7 +79,11 @@ public static class Program
         object target = null;
         foreach (var behaviour in Engine.Behaviours)
         {
-            target = target ?? (type.IsInstanceOfType(behaviour) ? behaviour : null);
+            if (type.IsInstanceOfType(behaviour))
+            {
+                target = behaviour;
+                break;
+            }
         }
         var parameters = method.GetParameters();
         var args = new object[parameters.Length];

@@ -150,7 +150,7 @@ namespace UnityEngine
             return component;
         }
 
-        internal GameObject CloneTree(Transform parent, Dictionary<object, object> map)
+        internal void CloneTree(Transform parent, Dictionary<object, object> map)
         {
             var copy = new GameObject(name);
             copy.active = active;
@@ -164,11 +164,10 @@ namespace UnityEngine
             {
                 map[components[i]] = copy.Attach(components[i].Copy());
             }
-            foreach (var child in transform.children.ToArray())
+            foreach (var child in transform.children)
             {
                 child.gameObject.CloneTree(copy.transform, map);
             }
-            return copy;
         }
 
         internal void Kill()
