@@ -209,7 +209,7 @@ public class LineManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        speedLabel.text = "Speed: " + Speed.ToString();
+        speedLabel.text = "Speed: " + ((Mathf.Ceil((Speed - 0.5f) * 10f) / 10f)).ToString();
         if (startButton == false)
         {
         }
@@ -885,9 +885,11 @@ public class LineManager : MonoBehaviour
         continueFlg = false;
         continueDialog.SetActive(false);
         gameOverTimer = 0.1f;
+        gameOverStart = false;
         scoreText.gameObject.SetActive(true);
         GameOverFlg = false;
         gameOverLimit = false;
+        gameOverLimitTime = 1.0f;
         bigShadow.ShadowStop();
         bigShadow.ShadowReset();
         helpTimer = 0.8f;

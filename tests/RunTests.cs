@@ -110,9 +110,11 @@ public class RunTests : SceneTest
         Assert.True(Score > score);
         Assert.DoesNotContain(Alive<GameOverObject>(), piece => piece.transform.position.y <= 4.3f);
 
-        Run("click LineManager.GameOver 1", "frames 80");
+        Run("frames 30", "release", "frames 80");
         Assert.True(Shown(Game, "continueDialog"));
-        Run("click LineManager.ContinueButton", "frames 30", "click LineManager.GameOver 1", "frames 80");
+        Run("click LineManager.ContinueButton", "frames 30");
+        Assert.False(Game.GameOverFlg);
+        Run("click LineManager.GameOver 1", "frames 80");
         Assert.False(Shown(Game, "continueDialog"));
         Run("frames 60");
         Assert.True(Bururun.SecondFlg);
