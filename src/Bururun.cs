@@ -296,7 +296,7 @@ public class Bururun : MonoBehaviour
 		int randomSprite = Random.Range( 0, this.leafSpriteList.Count );
 		Leaf leaf = Instantiate( this.leaf );
 		// worldPositionStays is true, so scale and position are reset on the next lines.
-		leaf.transform.transform.SetParent( this.leaf.transform.parent, true );
+		leaf.transform.SetParent( this.leaf.transform.parent, true );
 		leaf.transform.localScale = new Vector3( 1, 1, 1 );
 		leaf.transform.localPosition = new Vector3(
 			randomX,

@@ -178,7 +178,7 @@ public class Line : MonoBehaviour
     void Bar1Generate(int score)
     {
         var barObj = Instantiate(hundredBar);
-        barObj.transform.transform.SetParent(this.transform, true);
+        barObj.transform.SetParent(this.transform, true);
         // Scale is reset because parenting with worldPositionStays true may rescale the bar to
         // keep its world size.
         barObj.transform.localScale = new Vector3(1, 1, 1);
@@ -194,7 +194,7 @@ public class Line : MonoBehaviour
     void Bar2Generate()
     {
         var barObj = Instantiate(bestBar);
-        barObj.transform.transform.SetParent(this.transform, true);
+        barObj.transform.SetParent(this.transform, true);
         barObj.transform.localScale = new Vector3(1, 1, 1);
         barObj.transform.localPosition = Vector3.zero;
         barObj.gameObject.SetActive(true);
@@ -204,7 +204,7 @@ public class Line : MonoBehaviour
     void DailyGenerate()
     {
         var barObj = Instantiate(dailyBest);
-        barObj.transform.transform.SetParent(this.transform, true);
+        barObj.transform.SetParent(this.transform, true);
         barObj.transform.localScale = new Vector3(1, 1, 1);
         barObj.transform.localPosition = Vector3.zero;
         barObj.hundredText.color = new Color(0.09f, 0.18f, 0.3f);
@@ -215,7 +215,7 @@ public class Line : MonoBehaviour
     void PreviousGenerate()
     {
         var barObj = Instantiate(previous);
-        barObj.transform.transform.SetParent(this.transform, true);
+        barObj.transform.SetParent(this.transform, true);
         barObj.transform.localScale = new Vector3(1, 1, 1);
         barObj.transform.localPosition = Vector3.zero;
         barObj.hundredText.color = new Color(0.09f, 0.18f, 0.3f);

@@ -514,7 +514,7 @@ public class LineManager : MonoBehaviour
         if (listNumber < 64)
         {
             Barrier obj = barrierList[listNumber];
-            Barrier barrier = Instantiate(obj) as Barrier;
+            Barrier barrier = Instantiate(obj);
             barrier.transform.SetParent(obj.transform.parent, true);
             barrier.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
@@ -530,7 +530,7 @@ public class LineManager : MonoBehaviour
                 // A random x in [-240, 240).
                 rand2 = (UnityEngine.Random.value * 480) - 240;
                 Missile obj = buruMissile;
-                Missile barrier = Instantiate(obj) as Missile;
+                Missile barrier = Instantiate(obj);
                 barrier.transform.SetParent(obj.transform.parent, true);
                 barrier.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                 barrier.transform.localPosition = new Vector3(rand2, generateY, 0);
@@ -541,7 +541,7 @@ public class LineManager : MonoBehaviour
                 barrier.gameObject.SetActive(true);
             }
             Barrier obj2 = nullBarrier;
-            Barrier  barrier2 = Instantiate(obj2) as Barrier;
+            Barrier  barrier2 = Instantiate(obj2);
             barrier2.transform.SetParent(obj2.transform.parent, true);
             barrier2.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             barrier2.transform.localPosition = new Vector3(0, generateY, 0);
@@ -563,7 +563,7 @@ public class LineManager : MonoBehaviour
         {
             lineScoreNumber++;
             Line obj = line;
-            Line l = Instantiate(obj) as Line;
+            Line l = Instantiate(obj);
             l.transform.SetParent(obj.transform.parent, true);
             l.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             l.transform.localPosition = new Vector3(defaultScale.x, defaultScale.y + (i * 30), defaultScale.z);
@@ -850,7 +850,7 @@ public class LineManager : MonoBehaviour
         for (int i = 0; i < 20; i++)
         {
             rand = UnityEngine.Random.Range(0, 360);
-            Fragment frag = Instantiate(fragment) as Fragment;
+            Fragment frag = Instantiate(fragment);
             frag.transform.SetParent(fragment.transform.parent, true);
             frag.transform.localPosition = new Vector3(ball.transform.localPosition.x, ball.transform.localPosition.y, 0);
             frag.Initialize(rand, 0.3f, 0.7f, -0.7f, 0.7f);

@@ -25,7 +25,7 @@ public class Missile : MonoBehaviour
         get
         {
             Vector3 v = GetComponent<Rigidbody>().velocity;
-            return Mathf.Atan2(v.y, GetComponent<Rigidbody>().velocity.x) * Mathf.Rad2Deg;
+            return Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg;
         }
     }
 

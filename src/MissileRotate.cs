@@ -19,8 +19,6 @@ public class MissileRotate : MonoBehaviour
         // タッチしているスクリーン座標をワールド座標に変換する
         Vector3 tapPosition = cam.ScreenToWorldPoint(mousePos);
 
-        Vector3 myPos = transform.position;
-
         transform.LookAt2D(tapPosition, Vector2.up);
     }
 }
