@@ -335,9 +335,9 @@ public class Bururun : MonoBehaviour
         }
     }
 
-	public void AdCheck( bool aa )
+	public void AdCheck( bool adShown )
 	{
-		if( aa ) {
+		if( adShown ) {
 			finger.SetActive( false );
 		}
 	}

@@ -47,7 +47,7 @@ public class Line : MonoBehaviour
     /// <summary>
     /// 初期化メソッド
     /// </summary>
-    public void Initialize(int state)
+    public void Initialize(int score)
     {
         // The line is reused for a new score, so bars left from its previous score are destroyed
         // first; otherwise old markers would stay on screen.
@@ -59,7 +59,7 @@ public class Line : MonoBehaviour
 
         if (previousTemp != null) Destroy(previousTemp.gameObject);
 
-        scoreNumber = state;
+        scoreNumber = score;
 
         // Cleared so the reused line can register a pass again.
         passFlg = false;
@@ -146,7 +146,7 @@ public class Line : MonoBehaviour
     /// </summary>
     void FragmentGenerate()
     {
-        int num = 0;
+        int randomAngle = 0;
         var range = 300f;
         // Each burst spawns 30 fragments, so a line with two bars spawns 60.
         for (int i = 0; i < 30; i++)
@@ -155,7 +155,7 @@ public class Line : MonoBehaviour
             var randomNum = UnityEngine.Random.Range(0, spriteList.Count);
             // Random.Range with int arguments excludes the upper bound, so with (0, -360) the
             // value falls between -359 and 0.
-            num = UnityEngine.Random.Range(0, -360);
+            randomAngle = UnityEngine.Random.Range(0, -360);
             var fragment = Instantiate(barEffect);
             fragment.transform.SetParent(this.transform, true);
             // Snapping to the line's world position first puts the fragment at the line's local
@@ -165,7 +165,7 @@ public class Line : MonoBehaviour
 
             fragment.GetComponent<Image>().sprite = spriteList[randomNum];
 
-            fragment.Initialize(num, 0.3f, 0.7f, -1, 1);
+            fragment.Initialize(randomAngle, 0.3f, 0.7f, -1, 1);
 
             fragment.gameObject.SetActive(true);
         }

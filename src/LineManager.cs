@@ -144,13 +144,13 @@ public class LineManager : MonoBehaviour
     private bool sceneChangeFlg = false;
     private float nextSize = 1.0f;
     private int gimmickCount = 0;
-    private int prevInt = -1;
+    private int prevListNumber = -1;
     private bool continueFlg = false;
     private bool gameOverStopFlg = false;
     private int continueCount = 0;
     private float gameOverLimitTime = 1.0f; //連続爆破防止用
     private const int MapSize = 25;
-    private const int RangeY = 60;
+    private const int FrameRate = 60;
     private const int LimitY = -475;
     private const float BackGroundRangeY = 849;
     /// <summary>
@@ -167,7 +167,7 @@ public class LineManager : MonoBehaviour
     {
         EndFlg = false;
         BridgeFlg = false;
-        Application.targetFrameRate = RangeY;
+        Application.targetFrameRate = FrameRate;
         Initialize(stageNumber);
         MapCreate();
         if (imageColorList.ColorList.Count > 0)
@@ -491,7 +491,7 @@ public class LineManager : MonoBehaviour
 
     /// <summary>
     /// Picks a gimmick index from the weighted table and tries up to 30 times to get one different
-    /// from the last pick. If every draw matches, the last draw is kept and prevInt stays
+    /// from the last pick. If every draw matches, the last draw is kept and prevListNumber stays
     /// unchanged.
     /// </summary>
     public void GenerateBarrier(float generateY)
@@ -502,9 +502,9 @@ public class LineManager : MonoBehaviour
         {
             rand = UnityEngine.Random.Range(0, gimmickProbList.Count);
             listNumber = gimmickProbList[rand];
-            if (listNumber != prevInt)
+            if (listNumber != prevListNumber)
             {
-                prevInt = listNumber;
+                prevListNumber = listNumber;
                 break;
             }
         }
@@ -524,21 +524,21 @@ public class LineManager : MonoBehaviour
         }
         else
         {
-            float rand2;
+            float randomX;
             if (buruList == null || buruList.Count == 0)
             {
                 // A random x in [-240, 240).
-                rand2 = (UnityEngine.Random.value * 480) - 240;
+                randomX = (UnityEngine.Random.value * 480) - 240;
                 Missile obj = buruMissile;
-                Missile barrier = Instantiate(obj);
-                barrier.transform.SetParent(obj.transform.parent, true);
-                barrier.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-                barrier.transform.localPosition = new Vector3(rand2, generateY, 0);
+                Missile missile = Instantiate(obj);
+                missile.transform.SetParent(obj.transform.parent, true);
+                missile.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+                missile.transform.localPosition = new Vector3(randomX, generateY, 0);
                 // Only the first missile is flagged as boss. Adding it to buruList stops any later
                 // missile from spawning.
-                if (buruList.Count == 0) barrier.Initialize(true);
-                buruList.Add(barrier);
-                barrier.gameObject.SetActive(true);
+                if (buruList.Count == 0) missile.Initialize(true);
+                buruList.Add(missile);
+                missile.gameObject.SetActive(true);
             }
             Barrier obj2 = nullBarrier;
             Barrier  barrier2 = Instantiate(obj2);
@@ -558,7 +558,7 @@ public class LineManager : MonoBehaviour
     {
         //50マス分作る
         lineArray = new Line[MapSize * 2];
-        Vector3 defaultScale = line.transform.localPosition;
+        Vector3 defaultPosition = line.transform.localPosition;
         for (int i = 0, count = MapSize * 2; i < count; i++)
         {
             lineScoreNumber++;
@@ -566,7 +566,7 @@ public class LineManager : MonoBehaviour
             Line l = Instantiate(obj);
             l.transform.SetParent(obj.transform.parent, true);
             l.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-            l.transform.localPosition = new Vector3(defaultScale.x, defaultScale.y + (i * 30), defaultScale.z);
+            l.transform.localPosition = new Vector3(defaultPosition.x, defaultPosition.y + (i * 30), defaultPosition.z);
             l.name = obj.name + "(" + i + ")";
             l.Initialize(lineScoreNumber);
             l.gameObject.SetActive(true);
