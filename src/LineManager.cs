@@ -151,12 +151,12 @@ public class LineManager : MonoBehaviour
     private float gameOverLimitTime = 1.0f; //連続爆破防止用
     private const int MapSize = 25;
     private const int FrameRate = 60;
-    private const int LimitY = -475;
-    private const float BackGroundRangeY = 849;
     /// <summary>
     /// Tiles are moved down by Speed each frame; one that falls below LimitY is moved to 30 units
     /// above its neighbour, so the set of 50 tiles loops endlessly.
     /// </summary>
+    private const int LimitY = -475;
+    private const float BackGroundRangeY = 849;
     private const float BackGroundLimit = -850;
     private List<int> gimmickProbList;
 
@@ -397,7 +397,7 @@ public class LineManager : MonoBehaviour
             RankingManager.UserName, //ユーザー名
             HighScore, //ハイスコア
             LoginTimer.DailyBest, //毎日のベスト
-            RankingManager.TotatlScore, //合計
+            RankingManager.TotalScore, //合計
             0,
             0,
             0,
@@ -511,7 +511,7 @@ public class LineManager : MonoBehaviour
 
         // Indices 64 and above do not index barrierList. They spawn a homing Missile only while
         // buruList is empty, and always spawn a nullBarrier at the same height.
-        if (listNumber < 64)
+        if (listNumber < StageData.Missile)
         {
             Barrier obj = barrierList[listNumber];
             Barrier barrier = Instantiate(obj);
@@ -930,7 +930,7 @@ public class LineManager : MonoBehaviour
         GameOverFlg = true;
         Score = score;
         PreviousScore = score;
-        RankingManager.TotatlScore += score;
+        RankingManager.TotalScore += score;
         if (score > HighScore)
         {
             HighScore = score;
@@ -959,7 +959,7 @@ public class LineManager : MonoBehaviour
             RankingManager.UserName, //ユーザー名
             HighScore, //ハイスコア
             LoginTimer.DailyBest, //毎日のベスト
-            RankingManager.TotatlScore, //合計
+            RankingManager.TotalScore, //合計
             0,
             0,
             0,

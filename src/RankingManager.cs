@@ -6,7 +6,7 @@ using UnityEngine;
 public static class RankingManager
 {
 	public const string UserNameSave = "UserNameSave";
-	public const string TotatlScoreSave = "TotatlScoreSave";
+	public const string TotalScoreSave = "TotatlScoreSave";
 
 	public static string UserName
 	{
@@ -14,9 +14,9 @@ public static class RankingManager
 		set { PlayerPrefs.SetString( UserNameSave, value ); }
 	}
 
-	public static int TotatlScore
+	public static int TotalScore
 	{
-		get { return PlayerPrefs.GetInt( TotatlScoreSave ); }
-		set { PlayerPrefs.SetInt( TotatlScoreSave, value ); }
+		get { return PlayerPrefs.GetInt( TotalScoreSave ); }
+		set { PlayerPrefs.SetInt( TotalScoreSave, value ); }
 	}
 }

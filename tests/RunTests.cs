@@ -134,7 +134,7 @@ public class RunTests : SceneTest
         Assert.True(score > 0);
         Assert.Equal(score, LineManager.HighScore);
         Assert.Equal(score, LoginTimer.DailyBest);
-        Assert.Equal(score, RankingManager.TotatlScore);
+        Assert.Equal(score, RankingManager.TotalScore);
         Assert.Contains("server: UpdateInt01 " + score, sent);
         Assert.Contains("server: InsertCommonHistory 1 ", sent);
         Assert.Contains("server: InsertRanking  " + score + "," + score + "," + score, sent);
